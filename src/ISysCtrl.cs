@@ -1,0 +1,9 @@
+namespace UniLib.Common
+{
+    /// <summary>
+    /// The host's system control, handed to a module by the host.
+    /// </summary>
+    public interface ISysCtrl
+    {
+    }
+}

@@ -1,0 +1,129 @@
+using System;
+using System.Collections.Concurrent;
+using System.IO;
+using System.Linq;
+using UniLib.DataDef;
+using UniLib.Modules;
+using Xunit;
+
+namespace UniLib.Modules.Tests
+{
+    public class SignalSourceTests
+    {
+        readonly string dir = Directory.CreateTempSubdirectory().FullName;
+        readonly BlockingCollection<(long BeginTime, double[] Datas)> deliveries = new BlockingCollection<(long, double[])>();
+
+        /// <summary>
+        /// Inits a module from the given settings file text, with a listener that copies each delivery.
+        /// </summary>
+        SignalSource Start(string xml)
+        {
+            var path = Path.Combine(dir, "cfg.xml");
+            File.WriteAllText(path, xml);
+            var source = new SignalSource();
+            Assert.True(source.Init(path, ""));
+            source.SignalReceived += s => deliveries.Add((s.BeginTime, s.Datas.ToArray()));
+            return source;
+        }
+
+        SignalSource StartFast()
+        {
+            return Start("<SignalProcessorCfg><IntervalTime>100</IntervalTime><RefreshInterval>0.05</RefreshInterval></SignalProcessorCfg>");
+        }
+
+        (long BeginTime, double[] Datas) Next()
+        {
+            Assert.True(deliveries.TryTake(out var delivery, TimeSpan.FromSeconds(5)), "no delivery");
+            return delivery;
+        }
+
+        static double[] Range(int first, int count)
+        {
+            return Enumerable.Range(first, count).Select(i => (double)i).ToArray();
+        }
+
+        [Fact]
+        public void Init_MissingFile_WritesDefaultsThatAreReadBack()
+        {
+            var path = Path.Combine(dir, "new.xml");
+            Assert.True(new SignalSource().Init(path, ""));
+            var source = new SignalSource();
+            Assert.True(source.Init(path, ""));
+            Assert.Equal("模块名称", source.GetName());
+            Assert.Equal(50, source.IntervalTime);
+        }
+
+        [Fact]
+        public void Init_EditedFile_IsReadAsIsAndDescribesTheModule()
+        {
+            var source = Start("<SignalProcessorCfg><ModuleName>M1</ModuleName><SignalName>S1</SignalName><IntervalTime>100</IntervalTime></SignalProcessorCfg>");
+            Assert.Equal("M1", source.GetName());
+            Assert.Equal("S1", source.SignalName);
+            Assert.Equal(100, source.IntervalTime);
+            Assert.Equal("V20240105", source.GetVersion());
+            Assert.Equal(ModuleState.RUN, source.GetState());
+        }
+
+        [Fact]
+        public void Init_MalformedFile_ReturnsFalse()
+        {
+            var path = Path.Combine(dir, "bad.xml");
+            File.WriteAllText(path, "<SignalProcessorCfg><IntervalTime>");
+            Assert.False(new SignalSource().Init(path, ""));
+        }
+
+        [Fact]
+        public void Run_DeliversEachSecondOfValues()
+        {
+            var source = StartFast();
+            source.Run();
+            foreach (var value in Range(1, 25))
+            {
+                source.AddValue(value);
+            }
+            var first = Next();
+            Assert.Equal(1000, first.BeginTime);
+            Assert.Equal(Range(1, 10), first.Datas);
+            var second = Next();
+            Assert.Equal(2000, second.BeginTime);
+            Assert.Equal(Range(11, 10), second.Datas);
+        }
+
+        [Fact]
+        public void SetBaseLine_SubtractsLastRawValueOnceDelivered()
+        {
+            var source = StartFast();
+            source.SetBaseLine(true);
+            source.Run();
+            foreach (var value in Range(1, 10))
+            {
+                source.AddValue(value);
+            }
+            Assert.Equal(Range(1, 10), Next().Datas);
+            source.SetBaseLine(true);
+            foreach (var value in Range(11, 10))
+            {
+                source.AddValue(value);
+            }
+            Assert.Equal(Range(1, 10), Next().Datas);
+            source.SetBaseLine(false);
+            foreach (var value in Range(21, 10))
+            {
+                source.AddValue(value);
+            }
+            Assert.Equal(Range(21, 10), Next().Datas);
+        }
+
+        [Fact]
+        public void AddValue_FullQueue_DropsOldest()
+        {
+            var source = StartFast();
+            foreach (var value in Range(1, 1100))
+            {
+                source.AddValue(value);
+            }
+            source.Run();
+            Assert.Equal(Range(100, 10), Next().Datas);
+        }
+    }
+}
