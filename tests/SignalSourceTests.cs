@@ -37,6 +37,14 @@ namespace UniLib.Modules.Tests
             return delivery;
         }
 
+        static void Add(SignalSource source, int first, int count)
+        {
+            foreach (var value in Range(first, count))
+            {
+                source.AddValue(value);
+            }
+        }
+
         static double[] Range(int first, int count)
         {
             return Enumerable.Range(first, count).Select(i => (double)i).ToArray();
@@ -77,10 +85,7 @@ namespace UniLib.Modules.Tests
         {
             var source = StartFast();
             source.Run();
-            foreach (var value in Range(1, 25))
-            {
-                source.AddValue(value);
-            }
+            Add(source, 1, 25);
             var first = Next();
             Assert.Equal(1000, first.BeginTime);
             Assert.Equal(Range(1, 10), first.Datas);
@@ -95,22 +100,13 @@ namespace UniLib.Modules.Tests
             var source = StartFast();
             source.SetBaseLine(true);
             source.Run();
-            foreach (var value in Range(1, 10))
-            {
-                source.AddValue(value);
-            }
+            Add(source, 1, 10);
             Assert.Equal(Range(1, 10), Next().Datas);
             source.SetBaseLine(true);
-            foreach (var value in Range(11, 10))
-            {
-                source.AddValue(value);
-            }
+            Add(source, 11, 10);
             Assert.Equal(Range(1, 10), Next().Datas);
             source.SetBaseLine(false);
-            foreach (var value in Range(21, 10))
-            {
-                source.AddValue(value);
-            }
+            Add(source, 21, 10);
             Assert.Equal(Range(21, 10), Next().Datas);
         }
 
@@ -118,10 +114,7 @@ namespace UniLib.Modules.Tests
         public void AddValue_FullQueue_DropsOldest()
         {
             var source = StartFast();
-            foreach (var value in Range(1, 1100))
-            {
-                source.AddValue(value);
-            }
+            Add(source, 1, 1100);
             source.Run();
             Assert.Equal(Range(100, 10), Next().Datas);
         }
