@@ -123,8 +123,13 @@ namespace UniLib.Modules
             {
                 if (File.Exists(sysCfg))
                 {
-                    // An existing file is read and its values used as-is, with no range checks.
+                    // An existing file is read and its values used as-is; an IntervalTime outside 1 to
+                    // 1000 is refused, as the refresh loop cannot work with it.
                     SignalProcessorCfg = mConfig.XmlRead<SignalProcessorCfg>(sysCfg, false);
+                    if (SignalProcessorCfg.IntervalTime < 1 || SignalProcessorCfg.IntervalTime > 1000)
+                    {
+                        throw new InvalidDataException("IntervalTime must lie between 1 and 1000");
+                    }
                     return true;
                 }
                 else
@@ -147,9 +152,9 @@ namespace UniLib.Modules
         /// </summary>
         public void Run()
         {
-            // Fire-and-forget loop that never ends; calling Run twice starts two consumers on the
-            // same queue and list.
-            Task.Run(RefreshSignal);
+            // Fire-and-forget loop that never ends; a fault that ends it is logged. Calling Run twice
+            // starts two consumers on the same queue and list.
+            Task.Run(RefreshSignal).ContinueWith(t => Log.Error(t.Exception!), TaskContinuationOptions.OnlyOnFaulted);
         }
 
         private long beginTime { get; set; } = 0;
@@ -158,8 +163,8 @@ namespace UniLib.Modules
             // Sleep between drains of the queue; values arriving in between are processed together
             // on the next pass.
             var delayTime=TimeSpan.FromSeconds(SignalProcessorCfg.RefreshInterval);
-            // Values kept per delivery, one second's worth: 1000 / 50 ms gives 20. Integer
-            // division, so an IntervalTime above 1000 gives 0 and zero throws.
+            // Values kept per delivery, one second's worth: 1000 / 50 ms gives 20. Init keeps
+            // IntervalTime within 1 to 1000, so this is at least 1.
             int subLen = (int)(1000/SignalProcessorCfg.IntervalTime);
             int cnt = 0;
             while(true)
@@ -171,16 +176,22 @@ namespace UniLib.Modules
                     beginTime+=SignalProcessorCfg.IntervalTime;
                     dataList.Add(value);
                    
-                    // The counter only advances toward delivery while a listener is attached; with
-                    // none it keeps growing and fires at once when one subscribes.
-                    if (++cnt >= subLen && SignalReceived != null)
+                    // Every subLen values the list is trimmed, with or without a listener, so it
+                    // stays bounded.
+                    if (++cnt >= subLen)
                     {
                         cnt=0;
-                        // Trims the list to the newest subLen values before notifying. Values are
-                        // only trimmed when a listener exists, so without one the list grows
-                        // without bound.
+                        // Trims the list to the newest subLen values before notifying. A listener
+                        // that throws is logged and does not end the loop.
                         dataList.RemoveRange(0,dataList.Count - subLen);
-                        SignalReceived(this);
+                        try
+                        {
+                            SignalReceived?.Invoke(this);
+                        }
+                        catch (Exception ex)
+                        {
+                            Log.Error(ex);
+                        }
                         
                     }
                 }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Concurrent;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using UniLib.DataDef;
 using UniLib.Modules;
 using Xunit;
@@ -72,11 +73,14 @@ namespace UniLib.Modules.Tests
             Assert.Equal(ModuleState.RUN, source.GetState());
         }
 
-        [Fact]
-        public void Init_MalformedFile_ReturnsFalse()
+        [Theory]
+        [InlineData("<SignalProcessorCfg><IntervalTime>")]
+        [InlineData("<SignalProcessorCfg><IntervalTime>0</IntervalTime></SignalProcessorCfg>")]
+        [InlineData("<SignalProcessorCfg><IntervalTime>1001</IntervalTime></SignalProcessorCfg>")]
+        public void Init_UnusableFile_ReturnsFalse(string xml)
         {
             var path = Path.Combine(dir, "bad.xml");
-            File.WriteAllText(path, "<SignalProcessorCfg><IntervalTime>");
+            File.WriteAllText(path, xml);
             Assert.False(new SignalSource().Init(path, ""));
         }
 
@@ -92,6 +96,38 @@ namespace UniLib.Modules.Tests
             var second = Next();
             Assert.Equal(2000, second.BeginTime);
             Assert.Equal(Range(11, 10), second.Datas);
+        }
+
+        [Fact]
+        public void Run_WithoutListener_KeepsOnlyTheNewestSecond()
+        {
+            var path = Path.Combine(dir, "cfg.xml");
+            File.WriteAllText(path, "<SignalProcessorCfg><IntervalTime>100</IntervalTime><RefreshInterval>0.05</RefreshInterval></SignalProcessorCfg>");
+            var source = new SignalSource();
+            Assert.True(source.Init(path, ""));
+            source.Run();
+            Add(source, 1, 30);
+            Assert.True(SpinWait.SpinUntil(() => source.BeginTime == 3000 && source.Datas.Count <= 10, TimeSpan.FromSeconds(5)), "list not trimmed");
+            Assert.Equal(Range(21, 10), source.Datas);
+        }
+
+        [Fact]
+        public void Run_ListenerThrowsOnce_LaterValuesStillDelivered()
+        {
+            var source = StartFast();
+            var thrown = false;
+            source.SignalReceived += s =>
+            {
+                if (!thrown)
+                {
+                    thrown = true;
+                    throw new InvalidOperationException("listener fault");
+                }
+            };
+            source.Run();
+            Add(source, 1, 20);
+            Assert.Equal(Range(1, 10), Next().Datas);
+            Assert.Equal(Range(11, 10), Next().Datas);
         }
 
         [Fact]
