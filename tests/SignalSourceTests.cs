@@ -14,22 +14,33 @@ namespace UniLib.Modules.Tests
         readonly string dir = Directory.CreateTempSubdirectory().FullName;
         readonly BlockingCollection<(long BeginTime, double[] Datas)> deliveries = new BlockingCollection<(long, double[])>();
 
+        const string FastCfg = "<SignalProcessorCfg><IntervalTime>100</IntervalTime><RefreshInterval>0.05</RefreshInterval></SignalProcessorCfg>";
+
         /// <summary>
-        /// Inits a module from the given settings file text, with a listener that copies each delivery.
+        /// Inits a module from the given settings file text.
         /// </summary>
-        SignalSource Start(string xml)
+        SignalSource Load(string xml)
         {
             var path = Path.Combine(dir, "cfg.xml");
             File.WriteAllText(path, xml);
             var source = new SignalSource();
             Assert.True(source.Init(path, ""));
+            return source;
+        }
+
+        /// <summary>
+        /// Inits a module from the given settings file text, with a listener that copies each delivery.
+        /// </summary>
+        SignalSource Start(string xml)
+        {
+            var source = Load(xml);
             source.SignalReceived += s => deliveries.Add((s.BeginTime, s.Datas.ToArray()));
             return source;
         }
 
         SignalSource StartFast()
         {
-            return Start("<SignalProcessorCfg><IntervalTime>100</IntervalTime><RefreshInterval>0.05</RefreshInterval></SignalProcessorCfg>");
+            return Start(FastCfg);
         }
 
         (long BeginTime, double[] Datas) Next()
@@ -101,10 +112,7 @@ namespace UniLib.Modules.Tests
         [Fact]
         public void Run_WithoutListener_KeepsOnlyTheNewestSecond()
         {
-            var path = Path.Combine(dir, "cfg.xml");
-            File.WriteAllText(path, "<SignalProcessorCfg><IntervalTime>100</IntervalTime><RefreshInterval>0.05</RefreshInterval></SignalProcessorCfg>");
-            var source = new SignalSource();
-            Assert.True(source.Init(path, ""));
+            var source = Load(FastCfg);
             source.Run();
             Add(source, 1, 30);
             Assert.True(SpinWait.SpinUntil(() => source.BeginTime == 3000 && source.Datas.Count <= 10, TimeSpan.FromSeconds(5)), "list not trimmed");
