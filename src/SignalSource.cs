@@ -1,5 +1,3 @@
-#pragma warning restore 1591
-
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -31,7 +29,6 @@ namespace UniLib.Modules
         ConcurrentQueue<double> concurrentQueue=new ConcurrentQueue<double>();
 
         #region IModule 成员
-#pragma warning restore 1591
         /// <summary>
         /// IModule配置信息
         /// </summary>
@@ -41,7 +38,6 @@ namespace UniLib.Modules
         /// IModule配置信息
         /// </summary>
         public IModule? Parent { get; set; }
-#pragma warning restore 1591
         /// <summary>
         /// IModule配置信息
         /// </summary>
@@ -146,7 +142,6 @@ namespace UniLib.Modules
             }
             return false;
         }
-#pragma warning restore 1591
         /// <summary>
         /// 开始执行
         /// </summary>
