@@ -261,7 +261,7 @@ namespace UniLib.Modules
             // and dequeue are separate steps, so concurrent callers can briefly exceed it.
             if(concurrentQueue.Count> 1000)
             {
-               concurrentQueue.TryDequeue(out var v);
+               concurrentQueue.TryDequeue(out _);
             }
             // The baseline in effect at enqueue time is subtracted, so changing it does not alter
             // values already queued.
